@@ -1,4 +1,3 @@
-using DeviceProgramming;
 using System.Collections.Generic;
 using VF_Device_Config.device_input_elements;
 

@@ -423,7 +423,7 @@ namespace VF_Device_Config {
             return true;
         }
 
-        private static byte[] StringToByteArray(string hex)
+        internal static byte[] StringToByteArray(string hex)
         {
             // Takes two characters from each even index, so "001A" gives 0x00, 0x1A.
             return Enumerable.Range(0, hex.Length)

@@ -18,7 +18,7 @@ namespace VF_Device_Config.device_input_elements
         
         private Point get_check_location(int index)
         {
-            int x_location =  index * clearance + x_offset;
+            int x_location =  index * cleaerance + x_offset;
             int y_location =  y_offset;
             
 
@@ -42,6 +42,12 @@ namespace VF_Device_Config.device_input_elements
                 hid_usages[index].position = usage.position + index;
                 hid_usages[index].length = 1;
             }
+            group_box.Location = new Point(x, y);
+            group_box.Name = "ButtonsGroupBox";
+            group_box.Size = new System.Drawing.Size(200, 75);
+            group_box.TabIndex = 1;
+            group_box.TabStop = false;
+            group_box.Text = "Buttons";
         }
         public Buttons(int x, int y, Usage usage) 
         { 
@@ -117,6 +123,8 @@ namespace VF_Device_Config.device_input_elements
         public void set_usage_form_element(PictureBox pictureBox, uint button_number)
         {
             check_boxes[button_number] = pictureBox;
+            group_box.Controls.Add(pictureBox);
+            pictureBox.Location = get_check_location((int)button_number);
         }
     }
 }
