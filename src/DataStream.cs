@@ -59,6 +59,8 @@ namespace VF_Device_Config
                 }
                 else
                 {
+                    // Restarts one byte after the start of the partial match.
+                    i -= j;
                     j = 0;
                 }
             }

@@ -119,7 +119,14 @@ namespace VF_Device_Config
                 log_if_not_sent(name, false);
                 return;
             }
-            device.send_config_command(name, VF_Hid_Device.StringToByteArray(config_text_box.Text));
+            try
+            {
+                device.send_config_command(name, VF_Hid_Device.StringToByteArray(config_text_box.Text));
+            }
+            catch (Exception)
+            {
+                log_if_not_sent(name, false);
+            }
         }
 
         private void send_data_button_Click(object sender, EventArgs e)

@@ -122,6 +122,7 @@ namespace VF_Device_Config {
             }
             catch (Exception)
             {
+                device_stream?.Close();
                 status = false;
             }
 
@@ -152,11 +153,13 @@ namespace VF_Device_Config {
                     set_usb_read_status(true);
                     return;
                 }
-                // A null device or a short read restores the read status but does not call
-                // read_next, so reading stops until read_next is called again.
+                // A null device ends the read chain. A short read is dropped and the next read
+                // is started.
                 if (device_stream.EndRead(ar) != device.GetMaxInputReportLength())
                 {
                     set_usb_read_status(true);
+                    if (bootloader_mode_flag == false)
+                        read_next();
                     return;
                 }
             }
@@ -169,10 +172,13 @@ namespace VF_Device_Config {
                 return;
             }
 
-            // Reports with 's' and 'n' in bytes 1 and 2 are neither parsed nor mapped. This path
-            // restores neither the read status nor the read chain.
+            // Reports with 's' and 'n' in bytes 1 and 2 are neither parsed nor mapped, and the
+            // next read is started.
             if(bytes[1] == 's' && bytes[2] == 'n')
             {
+                set_usb_read_status(true);
+                if (bootloader_mode_flag == false)
+                    read_next();
                 return;
             }
 
@@ -380,10 +386,10 @@ namespace VF_Device_Config {
             {
                 data_stream_name = "EXIT_CALIBRATION_MODE";
             }
-            // The flag flips whether or not the command was written. The return value is the new
+            // The flag flips only when the command was written. The return value is the new
             // state, true meaning calibration was started.
-            calibration_flag = !calibration_flag;
-            send_get_operation(data_stream_name);
+            if (send_get_operation(data_stream_name))
+                calibration_flag = !calibration_flag;
             
             return calibration_flag;
         }
@@ -391,21 +397,21 @@ namespace VF_Device_Config {
         public bool send_data(String text)
         {
             byte[] bytes;
-            // A "0x" prefix selects hex, so "0x1A2B" is sent as 00 1A 2B 00. The hex part needs an
-            // even number of hex digits, or the conversion throws before the try block.
-            if (text.Length > 1 && text[0] == '0' && text[1] == 'x')
-            {
-                text = text.Substring(2, text.Length - 2);
-                bytes = StringToByteArray("00" + text + "00");
-            }
-            else
-            {
-                // Otherwise the text is sent as ASCII between two zero bytes: "ab" becomes 00 61
-                // 62 00, and characters outside ASCII become '?'.
-                bytes = Encoding.ASCII.GetBytes(("\0" + text + "\0"));
-            }
             try
             {
+                // A "0x" prefix selects hex, so "0x1A2B" is sent as 00 1A 2B 00. The hex part needs
+                // an even number of hex digits, or nothing is sent and false is returned.
+                if (text.Length > 1 && text[0] == '0' && text[1] == 'x')
+                {
+                    text = text.Substring(2, text.Length - 2);
+                    bytes = StringToByteArray("00" + text + "00");
+                }
+                else
+                {
+                    // Otherwise the text is sent as ASCII between two zero bytes: "ab" becomes 00
+                    // 61 62 00, and characters outside ASCII become '?'.
+                    bytes = Encoding.ASCII.GetBytes(("\0" + text + "\0"));
+                }
                 
                 if (device.GetMaxOutputReportLength() <= 0)
                     return false;

@@ -82,7 +82,10 @@ namespace VF_Device_Config.Tests
             harness.form.command_combo_box.Text = "SET_CONFIG";
             harness.form.config_text_box.Text = "0102030405060708";
             harness.form.send_config_button.PerformClick();
+            harness.form.config_text_box.Text = "010";
+            harness.form.send_config_button.PerformClick();
             Assert.Equal(new[] { "00 63 66 01 02 03 04 05 06 07 08 00" }, harness.output_lines);
+            Assert.Equal("SET_CONFIG not sent", harness.log.Last());
         }
 
         [Fact]
@@ -93,13 +96,17 @@ namespace VF_Device_Config.Tests
             harness.form.send_data_button.PerformClick();
             harness.form.data_text_box.Text = "0x1A2B";
             harness.form.send_data_button.PerformClick();
+            harness.form.data_text_box.Text = "0x1A2";
+            harness.form.send_data_button.PerformClick();
             Assert.Equal(new[] { "00 61 62 00", "00 1A 2B 00" }, harness.output_lines);
+            Assert.Equal("0x1A2 not sent", harness.log.Last());
         }
 
         [Fact]
         public void a_report_carrying_a_stream_identifier_is_logged()
         {
             using var harness = new Device_Harness();
+            harness.input.type("73 6E");
             harness.input.type("63 66 01 02 03 04 05 06 07 08 00");
             harness.wait_for(() => harness.log.Length == 2);
             Assert.Equal("SET_CONFIG: 00 63 66 01 02 03 04 05 06 07 08 00", harness.log[1]);

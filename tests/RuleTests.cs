@@ -19,6 +19,8 @@ namespace VF_Device_Config.Tests
             Assert.Equal(other.Length, data_bytes.found_value_in_stream(other));
             Assert.False(data_bytes.set_position_from_stream(other));
             Assert.Equal(3, data_bytes.position);
+
+            Assert.Equal(3, data_bytes.found_value_in_stream(new byte[] { 0xAA, 0xAA, 0x55, 0x01 }));
         }
 
         [Fact]
@@ -37,7 +39,7 @@ namespace VF_Device_Config.Tests
         }
 
         [Fact]
-        public void usage_maps_an_extended_usage_and_reads_8_and_16_bit_fields()
+        public void usage_maps_an_extended_usage_and_reads_its_field()
         {
             Usage usage = new Usage();
             usage.map(0x10031);
@@ -51,6 +53,14 @@ namespace VF_Device_Config.Tests
             usage.position = 16;
             usage.length = 16;
             Assert.Equal(0x1234u, usage.get_value_from_stream(stream));
+
+            byte[] packed = { 0x34, 0xC2, 0xFE };
+            usage.position = 0;
+            usage.length = 12;
+            Assert.Equal(0x234u, usage.get_value_from_stream(packed));
+            usage.position = 14;
+            usage.length = 4;
+            Assert.Equal(11u, usage.get_value_from_stream(packed));
         }
     }
 }

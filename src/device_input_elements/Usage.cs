@@ -50,24 +50,25 @@ namespace VF_Device_Config.device_input_elements
         }
         public uint get_value_from_stream(byte[] stream)
         {
-            // Fields of 8 bits or fewer return the whole containing byte without masking, so
-            // callers extract any bits they need.
+            // Fields of 8 bits or fewer inside one byte return the whole byte without masking, so
+            // callers extract any bits they need. A field that crosses into the next byte returns
+            // its own bits.
             if(length <= 8)
             {
-                if((position % 8) + length >= 8)
+                if((position % 8) + length > 8)
                 {
-                    return Convert.ToUInt16(stream[new Range(position / 8, (position + length) / 8)][0]);
+                    return (uint)(stream[position / 8] | stream[position / 8 + 1] << 8) >> (position % 8) & ((1u << length) - 1);
                 }
                 return Convert.ToUInt16(stream[position/8]);
             }
-            // Slices whole bytes from position / 8. For position 16 and length 16, bytes 2 and 3
-            // are taken.
-            byte[] slice = stream[new Range(position / 8, (position + length) / 8)];
+            // Slices the bytes that hold the field. For position 16 and length 16, bytes 2 and 3
+            // are taken, and for position 0 and length 12, bytes 0 and 1.
+            byte[] slice = stream[new Range(position / 8, (position + length + 7) / 8)];
             // The two Reverse calls together cancel out on a little-endian machine.
             if (BitConverter.IsLittleEndian) Array.Reverse(slice);
             Array.Reverse(slice);
 
-            return BitConverter.ToUInt16(slice, 0);
+            return (uint)BitConverter.ToUInt16(slice, 0) >> (position % 8) & (uint.MaxValue >> (32 - length));
         }
         private int get_bit_size(int bit_size)
         {
