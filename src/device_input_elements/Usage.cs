@@ -57,7 +57,7 @@ namespace VF_Device_Config.device_input_elements
             {
                 if((position % 8) + length > 8)
                 {
-                    return (uint)(stream[position / 8] | stream[position / 8 + 1] << 8) >> (position % 8) & ((1u << length) - 1);
+                    return (uint)(stream[position / 8] | stream[position / 8 + 1] << 8) >> (position % 8) & (uint.MaxValue >> (32 - length));
                 }
                 return Convert.ToUInt16(stream[position/8]);
             }
