@@ -27,7 +27,7 @@ namespace VF_Device_Config
         public DeviceForm form { get; set; }
         public bool connect_device();
         public void read_next();
-        public bool send_get_operation(string namae);
+        public bool send_get_operation(string data_stream_name);
         public void send_serial_number(ulong serial_number);
 
         /// <summary>

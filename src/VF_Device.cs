@@ -108,7 +108,7 @@ namespace VF_Device_Config {
 
         public abstract bool connect_device();
         public abstract void read_next();
-        public abstract bool send_get_operation(String namae);
+        public abstract bool send_get_operation(String data_stream_name);
         public abstract void send_serial_number(ulong serial_number);
         public abstract void send_config_command(string data_stream_name, byte[] bytes);
         public abstract void bootloader_mode();
