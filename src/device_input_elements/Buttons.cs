@@ -14,11 +14,11 @@ namespace VF_Device_Config.device_input_elements
     {
         public PictureBox[]? check_boxes { get; set; }
         private bool init_flag = false;
-        public int cleaerance = 20; 
+        public int clearance = 20; 
         
         private Point get_check_location(int index)
         {
-            int x_location =  index * cleaerance + x_offset;
+            int x_location =  index * clearance + x_offset;
             int y_location =  y_offset;
             
 
