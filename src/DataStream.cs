@@ -69,8 +69,6 @@ namespace VF_Device_Config
 
         public void set_value_from_stream(byte[] stream)
         {
-            var s = position;
-            var e = length;
             // The field must lie wholly inside stream, from position for length bytes, or
             // Array.Copy throws.
             Array.Copy(stream, position, value, 0, length);

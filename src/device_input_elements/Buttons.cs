@@ -64,7 +64,7 @@ namespace VF_Device_Config.device_input_elements
         public override void print_data(HidSharp.Reports.DataItem item)
         {
             byte[] buffer = new byte[1] { 0 };
-            item.ReadLogical(buffer, 000, 00);
+            item.ReadLogical(buffer, 0, 0);
         }
         public static bool check_usage(Usage usage)
         {

@@ -59,7 +59,7 @@ namespace VF_Device_Config.device_input_elements
                 {
                     return (uint)(stream[position / 8] | stream[position / 8 + 1] << 8) >> (position % 8) & (uint.MaxValue >> (32 - length));
                 }
-                return Convert.ToUInt16(stream[position/8]);
+                return stream[position/8];
             }
             // Slices the bytes that hold the field. For position 16 and length 16, bytes 2 and 3
             // are taken, and for position 0 and length 12, bytes 0 and 1.
