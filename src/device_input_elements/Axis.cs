@@ -70,7 +70,7 @@ namespace VF_Device_Config.device_input_elements
         {
             int x_location = x_offset;
             // Rows are 50 apart. The first usage sits at y_offset 35 and the second at 85.
-            int y_location = (hid_usages.Count() - 1) * 50 + y_offset;
+            int y_location = (hid_usages.Count() - 1) * clearance + y_offset;
             return new Point(x_location, y_location);
         }
         /// <summary>

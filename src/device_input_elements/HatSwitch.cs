@@ -11,7 +11,7 @@ namespace VF_Device_Config.device_input_elements
     /// </summary>
     public class HatSwitch : DeviceInputElement
     {
-        public CheckBox[] check_boxes = new CheckBox[8];
+        public CheckBox[] check_boxes = new CheckBox[check_number];
         private bool init_flag = false;
         /*Statics*/
         public static int clearance = 50;
@@ -126,7 +126,7 @@ namespace VF_Device_Config.device_input_elements
         }
         public override void add_value(byte[] stream, Usage usage)
         {
-            for (int index = 0; index < 8; index++)
+            for (int index = 0; index < check_number; index++)
             {
                 // This reads the stream again on every iteration. Values of 8 or more leave every
                 // box unchecked.
