@@ -114,11 +114,6 @@ namespace VF_Device_Config
         private void send_config_button_Click(object sender, EventArgs e)
         {
             string name = command_combo_box.Text;
-            if (device.find_data_stream(name) == null)
-            {
-                log_if_not_sent(name, false);
-                return;
-            }
             try
             {
                 device.send_config_command(name, VF_Hid_Device.StringToByteArray(config_text_box.Text));
